@@ -1,5 +1,5 @@
 // Stand-in for the C runtime that the native build links and that Mono lacks:
-// strcpy_s, wcscpy_s, delete[] and the sized delete, on Marshal's native heap.
+// strcpy_s, wcscpy_s and the sized delete, on Marshal's native heap.
 using System;
 using System.Runtime.InteropServices;
 
@@ -25,11 +25,6 @@ internal partial class RenderSetupToolInterop
     internal static unsafe void wcscpy_s(char* dest, ulong maxLen, char* src)
     {
         Copy(dest, maxLen, src);
-    }
-
-    internal static unsafe void DeleteArray(void* array)
-    {
-        Marshal.FreeHGlobal((IntPtr)array);
     }
 
     internal static unsafe void delete(void* pointer, ulong size)

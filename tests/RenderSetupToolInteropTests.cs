@@ -50,6 +50,10 @@ public unsafe class RenderSetupToolInteropTests
         {
             Assert.Equal("Render Setup", new string(RenderSetupToolInterop.GetLocalizedString(null, key, buffer, 32)));
         }
+        fixed (char* key = "Unknown")
+        {
+            Assert.Equal("", new string(RenderSetupToolInterop.GetLocalizedString(null, key, buffer, 32)));
+        }
     }
 
     [Fact]
@@ -63,6 +67,8 @@ public unsafe class RenderSetupToolInteropTests
         Assert.Equal("Dra", new string(wide));
         RenderSetupToolInterop.ToRefString("Go", wide, 4);
         Assert.Equal("Go", new string(wide));
+        RenderSetupToolInterop.ToRefString(null, ansi, 4);
+        Assert.Equal("", new string(ansi));
     }
 
     [Fact]
@@ -142,5 +148,6 @@ public unsafe class RenderSetupToolInteropTests
         {
             Assert.Null(RenderSetupToolInterop.ToVue(null, draft, false));
         }
+        Assert.Equal("", CurrentSetupName());
     }
 }

@@ -13,7 +13,7 @@ internal partial class RenderSetupToolInterop
         {
             if (@ref != null)
             {
-                DeleteArray(@ref);
+                *@ref = 0;
             }
             return;
         }
@@ -32,7 +32,7 @@ internal partial class RenderSetupToolInterop
         {
             if (@ref != null)
             {
-                DeleteArray(@ref);
+                *@ref = '\0';
             }
             return;
         }
@@ -63,7 +63,7 @@ internal partial class RenderSetupToolInterop
 
     internal static unsafe char* GetCurrentSetupName(RenderSetupToolWrapper* wrapper, char* retBuffer, ulong maxLen)
     {
-        string name = Bentley.RenderSetup.View.MainPanel.Instance.ViewModel.CurrentRenderSetup.Name;
+        string name = Bentley.RenderSetup.View.MainPanel.Instance.ViewModel.CurrentRenderSetup?.Name;
         ToRefString(name, retBuffer, maxLen);
         return retBuffer;
     }
