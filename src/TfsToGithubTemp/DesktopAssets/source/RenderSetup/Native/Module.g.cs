@@ -77,7 +77,7 @@ internal partial class RenderSetupToolInterop
     {
         string title = ResourceMgr.GetLocalizedString("Title_RenderSetup");
         string format = ResourceMgr.GetLocalizedString("MSGSTR_CanNotLocateFile");
-        string message = string.Format(format, (object)FromWide(missingFile));
+        string message = string.Format(format, FromWide(missingFile));
         System.Windows.MessageBox.Show(message, title);
     }
 
@@ -92,7 +92,7 @@ internal partial class RenderSetupToolInterop
     {
         if (s_renderSetupToolWrapper != null)
         {
-            delete((void*)s_renderSetupToolWrapper, 8ul);
+            delete(s_renderSetupToolWrapper, 8ul);
             s_renderSetupToolWrapper = null;
         }
     }
@@ -118,7 +118,7 @@ internal partial class RenderSetupToolInterop
         var setup = (Bentley.RenderSetup.ViewModel.RenderSetup)ToVue(wrapper, vueSetupName, fromLib);
         if (setup != null)
         {
-            ((Bentley.RenderSetup.ViewModel.PropertySupport)setup).GetPropertyValue(FromAnsi(propertyName), ref result);
+            setup.GetPropertyValue(FromAnsi(propertyName), ref result);
         }
         *value = result;
     }
@@ -129,7 +129,7 @@ internal partial class RenderSetupToolInterop
         var setup = (Bentley.RenderSetup.ViewModel.RenderSetup)ToVue(wrapper, vueSetupName, fromLib);
         if (setup != null)
         {
-            ((Bentley.RenderSetup.ViewModel.PropertySupport)setup).GetPropertyValue(FromAnsi(propertyName), ref result);
+            setup.GetPropertyValue(FromAnsi(propertyName), ref result);
         }
         *value = result;
     }
@@ -140,7 +140,7 @@ internal partial class RenderSetupToolInterop
         var setup = (Bentley.RenderSetup.ViewModel.RenderSetup)ToVue(wrapper, vueSetupName, fromLib);
         if (setup != null)
         {
-            ((Bentley.RenderSetup.ViewModel.PropertySupport)setup).GetPropertyValue(FromAnsi(propertyName), ref result);
+            setup.GetPropertyValue(FromAnsi(propertyName), ref result);
         }
         *value = result;
     }
@@ -151,7 +151,7 @@ internal partial class RenderSetupToolInterop
         var setup = (Bentley.RenderSetup.ViewModel.RenderSetup)ToVue(wrapper, vueSetupName, fromLib);
         if (setup != null)
         {
-            ((Bentley.RenderSetup.ViewModel.PropertySupport)setup).GetPropertyValue(FromAnsi(propertyName), ref result);
+            setup.GetPropertyValue(FromAnsi(propertyName), ref result);
         }
         *value = result;
     }
@@ -162,7 +162,7 @@ internal partial class RenderSetupToolInterop
         var setup = (Bentley.RenderSetup.ViewModel.RenderSetup)ToVue(wrapper, vueSetupName, fromLib);
         if (setup != null)
         {
-            ((Bentley.RenderSetup.ViewModel.PropertySupport)setup).GetPropertyValue(FromAnsi(propertyName), ref result);
+            setup.GetPropertyValue(FromAnsi(propertyName), ref result);
         }
         *value = (uint)result;
     }
@@ -173,7 +173,7 @@ internal partial class RenderSetupToolInterop
         var setup = (Bentley.RenderSetup.ViewModel.RenderSetup)ToVue(wrapper, vueSetupName, fromLib);
         if (setup != null)
         {
-            ((Bentley.RenderSetup.ViewModel.PropertySupport)setup).GetPropertyValue(FromAnsi(propertyName), ref result);
+            setup.GetPropertyValue(FromAnsi(propertyName), ref result);
         }
         ToRefString(result, value, maxSize);
     }
