@@ -92,7 +92,7 @@ internal partial class RenderSetupToolInterop
     {
         if (s_renderSetupToolWrapper != null)
         {
-            delete(s_renderSetupToolWrapper, 8ul);
+            delete(s_renderSetupToolWrapper, (ulong)sizeof(RenderSetupToolWrapper));
             s_renderSetupToolWrapper = null;
         }
     }
